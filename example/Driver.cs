@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The engine's part: loads scenes, steps the frames, feeds keys, touches and clicks, and prints
+/// the screen as text.
+/// </summary>
+public static class Driver
+{
+	/// <summary>Steps run after a command, and at least this many after a scene loads.</summary>
+	public static int mCommandSteps = 100;
+	public static int mLoadSteps = 300;
+	private static bool mPrefabsRegistered;
+
+	public static void Boot(int pScene, int pStage, int pLevel)
+	{
+		if (!mPrefabsRegistered) Scenes.RegisterPrefabs();
+		mPrefabsRegistered = true;
+		Engine.mSceneBuilder = Scenes.Build;
+		if (pStage > 0) GameManager.mStageNumber = pStage;
+		if (pLevel > 0) GameManager.mLevelNumber = pLevel;
+		Engine.LoadScene(pScene);
+		Steps(mLoadSteps);
+	}
+
+	public static void Steps(int pCount)
+	{
+		for (int i = 0; i < pCount; i++)
+			if (Engine.Step()) pCount = Math.Max(pCount, i + 1 + mLoadSteps);
+	}
+
+	private static readonly Dictionary<string, KeyCode> mKeys = new Dictionary<string, KeyCode> {
+		{ "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow }, { "left", KeyCode.LeftArrow }, { "right", KeyCode.RightArrow }, { "escape", KeyCode.Escape } };
+
+	/// <summary>Runs one command line and the steps that follow it.</summary>
+	public static void Run(string pLine)
+	{
+		string[] words = pLine.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return;
+		string rest = string.Join(" ", words, 1, words.Length - 1);
+		KeyCode key;
+		if (mKeys.TryGetValue(words[0], out key))
+		{
+			Input.SetKey(key, true);
+			Engine.Step();
+			Input.SetKey(key, false);
+		}
+		else if (words[0] == "swipe" && words.Length == 5)
+		{
+			Vector2 from = Point(words[1], words[2]), to = Point(words[3], words[4]);
+			Touches(new Touch(from, TouchPhase.Began), new Touch(to, TouchPhase.Moved), new Touch(to, TouchPhase.Ended));
+		}
+		else if (words[0] == "tap" && words.Length == 3)
+		{
+			Vector2 at = Point(words[1], words[2]);
+			Touches(new Touch(at, TouchPhase.Began), new Touch(at, TouchPhase.Ended));
+		}
+		else if (words[0] == "click")
+		{
+			GameObject clicked = Found(rest);
+			(string, string) message;
+			if (clicked != null) clicked.SendMessage("OnClick");
+			if (clicked != null && Scenes.mClicks.TryGetValue(rest, out message) && GameObject.Find(message.Item1) != null)
+				GameObject.Find(message.Item1).SendMessage(message.Item2);
+		}
+		else if (words[0] == "send" && words.Length > 2)
+		{
+			// The longest run of words that names an object is the name.
+			int n = words.Length - 2;
+			while (n > 1 && GameObject.Find(string.Join(" ", words, 1, n)) == null) n--;
+			GameObject target = Found(string.Join(" ", words, 1, n));
+			string value = string.Join(" ", words, n + 2, words.Length - n - 2);
+			if (target != null) target.SendMessage(words[n + 1], value.Length > 0 ? value : null);
+		}
+		else if (words[0] == "slide" && words.Length > 2)
+		{
+			GameObject slider = Found(string.Join(" ", words, 1, words.Length - 2));
+			if (slider != null) slider.GetComponent<UISlider>().value = float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture);
+		}
+		else if (words[0] == "wait" && words.Length == 2)
+		{
+			Steps(int.Parse(words[1]));
+			return;
+		}
+		else if (words[0] == "show")
+		{
+			Console.Write(Show());
+			return;
+		}
+		else
+		{
+			Console.WriteLine("commands: up down left right escape | swipe X1 Y1 X2 Y2 | tap X Y | click NAME | send NAME METHOD [VALUE] | slide NAME VALUE | wait N | show");
+			return;
+		}
+		Steps(mCommandSteps);
+	}
+
+	private static Vector2 Point(string x, string y)
+	{
+		return new Vector2(float.Parse(x, CultureInfo.InvariantCulture), float.Parse(y, CultureInfo.InvariantCulture));
+	}
+
+	// One finger: each touch for one step, then none.
+	private static void Touches(params Touch[] pTouches)
+	{
+		foreach (Touch touch in pTouches)
+		{
+			Input.SetTouches(touch);
+			Engine.Step();
+		}
+		Input.SetTouches();
+	}
+
+	private static GameObject Found(string pName)
+	{
+		GameObject go = GameObject.Find(pName);
+		if (go == null) Console.WriteLine("nothing named \"" + pName + "\" on the screen");
+		return go;
+	}
+
+	/// <summary>The screen as text.</summary>
+	public static string Show()
+	{
+		StringBuilder text = new StringBuilder();
+		int scene = Engine.mLoadedLevel;
+		text.Append("scene " + scene + ": " + Scenes.mNames[scene]);
+		if (scene == 3 || scene == 4) text.Append(", stage " + GameManager.mStageNumber + (scene == 4 ? " level " + GameManager.mLevelNumber : ""));
+		text.AppendLine();
+		List<GameObject> all = new List<GameObject>(GameObject.FindGameObjectsWithTag("Untagged"));
+		all.AddRange(GameObject.FindGameObjectsWithTag("Player"));
+		foreach (GameObject go in all)
+		{
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null) text.AppendLine("label " + go.name + ": " + label.text.Replace("\n", " | "));
+			UITexture texture = go.GetComponent<UITexture>();
+			if (texture != null) text.AppendLine("texture " + go.name + ": " + (texture.mainTexture == null ? "none" : texture.mainTexture.name) + " " + texture.width + "x" + texture.height);
+			if (go.GetComponent<GameFinishWindow>() != null || go.GetComponent<DialogWindow>() != null || go.GetComponent<GameNoteLabel>() != null
+				|| go.GetComponent<UISlider>() != null || go.GetComponent<LevelItemClick>() != null)
+				text.AppendLine("window " + go.name + " at " + go.transform.localPosition + " scale " + Num(go.transform.localScale.x));
+			SmoothFollow follow = go.GetComponent<SmoothFollow>();
+			if (follow != null)
+				text.AppendLine("camera " + go.name + " at " + go.transform.position + " yaw " + Num(go.transform.eulerAngles.y)
+					+ (follow.target == null ? "" : ", following " + follow.target.name + " at " + follow.target.position + " turned " + Num(follow.target.eulerAngles.y)));
+			foreach (AudioSource source in go.GetComponents<AudioSource>())
+				if (source.loop && source.isPlaying && source.clip != null) text.AppendLine("music " + source.clip.name);
+			if (go.name.EndsWith("Snow(Clone)") || go.name.EndsWith("Rain(Clone)") || go.name == "Blizzard(Clone)") text.AppendLine("weather " + go.name);
+			if (go.tag == "Player")
+				text.AppendLine("block " + go.name + " at " + go.transform.position + " size " + Size(go.transform) + (Active(go) ? ", active" : ""));
+		}
+		text.Append(Board());
+		return text.ToString();
+	}
+
+	private static string Num(float f)
+	{
+		double d = Math.Round(f, 2);
+		return (d == 0 ? 0 : d).ToString(CultureInfo.InvariantCulture);
+	}
+
+	// The active block is drawn with the unlit shader (CubeBehaviour.SetActive).
+	private static bool Active(GameObject pBlock)
+	{
+		Renderer r = pBlock.GetComponent<Renderer>();
+		return pBlock.GetComponent<CubeBehaviour>() != null && r.material.shader != null && r.material.shader.name.StartsWith("Mobile/Unlit");
+	}
+
+	// World size along x, y and z.
+	private static Vector3 Extent(Transform t)
+	{
+		Quaternion r = t.rotation;
+		Vector3 s = t.lossyScale, e = Vector3.zero;
+		foreach (Vector3 axis in new[] { r * new Vector3(s.x, 0, 0), r * new Vector3(0, s.y, 0), r * new Vector3(0, 0, s.z) })
+			e = e + new Vector3(Math.Abs(axis.x), Math.Abs(axis.y), Math.Abs(axis.z));
+		return e;
+	}
+
+	private static string Size(Transform t)
+	{
+		Vector3 e = Extent(t);
+		return Num(e.x) + "x" + Num(e.y) + "x" + Num(e.z);
+	}
+
+	private static readonly string mTileMarks = ".cDwLTtxm?";
+
+	/// <summary>The tiles in place and the blocks resting on them, x across and z up.</summary>
+	private static string Board()
+	{
+		Dictionary<(int, int), char> cells = new Dictionary<(int, int), char>();
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Floor"))
+		{
+			Floor floor = go.GetComponent<Floor>();
+			if (floor != null && go.transform.position == floor.mPosition)
+				cells[((int)Math.Round(floor.mPosition.x), (int)Math.Round(floor.mPosition.z))] = mTileMarks[(int)floor.mType];
+		}
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Player"))
+		{
+			Vector3 p = go.transform.position, e = Extent(go.transform);
+			if (p.y < 2.4f || p.y > 3.3f || go.GetComponent<CubeBehaviour>() == null) continue;
+			for (int x = (int)Math.Round(p.x - (e.x - 1) / 2); x <= (int)Math.Round(p.x + (e.x - 1) / 2); x++)
+				for (int z = (int)Math.Round(p.z - (e.z - 1) / 2); z <= (int)Math.Round(p.z + (e.z - 1) / 2); z++)
+					cells[(x, z)] = Active(go) ? 'B' : 'b';
+		}
+		if (cells.Count == 0) return "";
+		int minX = int.MaxValue, maxX = int.MinValue, minZ = int.MaxValue, maxZ = int.MinValue;
+		foreach ((int x, int z) in cells.Keys)
+		{
+			minX = Math.Min(minX, x); maxX = Math.Max(maxX, x); minZ = Math.Min(minZ, z); maxZ = Math.Max(maxZ, z);
+		}
+		StringBuilder board = new StringBuilder("board from x " + minX + " (" + mTileMarks + " tiles by type, B the active block, b another):\n");
+		for (int z = maxZ; z >= minZ; z--)
+		{
+			board.Append("z " + z.ToString().PadLeft(2) + " |");
+			for (int x = minX; x <= maxX; x++)
+			{
+				char c;
+				board.Append(' ').Append(cells.TryGetValue((x, z), out c) ? c : ' ');
+			}
+			board.AppendLine();
+		}
+		return board.ToString();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The game service the build talks to (GlobalParams.mCurrentGameService).
+/// </summary>
+public enum GameService
+{
+	GooglePlay
+}
