@@ -10,9 +10,10 @@ using UnityEngine;
 /// </summary>
 public static class Driver
 {
-	/// <summary>Steps run after a command, and at least this many after a scene loads.</summary>
-	public static int mCommandSteps = 100;
-	public static int mLoadSteps = 300;
+	/// <summary>After a command, steps run until nothing on the screen has moved for mQuietSteps
+	/// steps, or mMaxSteps have run.</summary>
+	public static int mQuietSteps = 15;
+	public static int mMaxSteps = 400;
 	private static bool mPrefabsRegistered;
 
 	public static void Boot(int pScene, int pStage, int pLevel)
@@ -23,13 +24,35 @@ public static class Driver
 		if (pStage > 0) GameManager.mStageNumber = pStage;
 		if (pLevel > 0) GameManager.mLevelNumber = pLevel;
 		Engine.LoadScene(pScene);
-		Steps(mLoadSteps);
+		Settle();
 	}
 
-	public static void Steps(int pCount)
+	/// <summary>Runs the steps that the motion started needs; a scene that loads starts the count again.</summary>
+	public static void Settle()
 	{
-		for (int i = 0; i < pCount; i++)
-			if (Engine.Step()) pCount = Math.Max(pCount, i + 1 + mLoadSteps);
+		string last = null;
+		int quiet = 0;
+		for (int i = 0; i < mMaxSteps && quiet < mQuietSteps; i++)
+		{
+			if (Engine.Step()) i = 0;
+			string now = Poses();
+			quiet = now == last ? quiet + 1 : 0;
+			last = now;
+		}
+	}
+
+	// Every object's exact place, turn and size.
+	private static string Poses()
+	{
+		StringBuilder poses = new StringBuilder();
+		foreach (string tag in new[] { "Untagged", "Player", "Floor" })
+			foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
+			{
+				Transform t = go.transform;
+				foreach (float f in new[] { t.localPosition.x, t.localPosition.y, t.localPosition.z, t.localRotation.x, t.localRotation.y, t.localRotation.z, t.localScale.x, t.localScale.y })
+					poses.Append(f.ToString("R", CultureInfo.InvariantCulture)).Append(' ');
+			}
+		return poses.ToString();
 	}
 
 	private static readonly Dictionary<string, KeyCode> mKeys = new Dictionary<string, KeyCode> {
@@ -82,7 +105,7 @@ public static class Driver
 		}
 		else if (words[0] == "wait" && words.Length == 2)
 		{
-			Steps(int.Parse(words[1]));
+			for (int i = int.Parse(words[1]); i > 0; i--) Engine.Step();
 			return;
 		}
 		else if (words[0] == "show")
@@ -95,7 +118,7 @@ public static class Driver
 			Console.WriteLine("commands: up down left right escape | swipe X1 Y1 X2 Y2 | tap X Y | click NAME | send NAME METHOD [VALUE] | slide NAME VALUE | wait N | show");
 			return;
 		}
-		Steps(mCommandSteps);
+		Settle();
 	}
 
 	private static Vector2 Point(string x, string y)
@@ -189,9 +212,11 @@ public static class Driver
 	private static string Board()
 	{
 		Dictionary<(int, int), char> cells = new Dictionary<(int, int), char>();
+		StringBuilder board = new StringBuilder();
 		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Floor"))
 		{
 			Floor floor = go.GetComponent<Floor>();
+			if (floor != null && floor.mType == FloorType.MoveFloor) board.AppendLine("move floor " + go.name + " turned " + Num(go.transform.eulerAngles.y));
 			if (floor != null && go.transform.position == floor.mPosition)
 				cells[((int)Math.Round(floor.mPosition.x), (int)Math.Round(floor.mPosition.z))] = mTileMarks[(int)floor.mType];
 		}
@@ -203,13 +228,13 @@ public static class Driver
 				for (int z = (int)Math.Round(p.z - (e.z - 1) / 2); z <= (int)Math.Round(p.z + (e.z - 1) / 2); z++)
 					cells[(x, z)] = Active(go) ? 'B' : 'b';
 		}
-		if (cells.Count == 0) return "";
+		if (cells.Count == 0) return board.ToString();
 		int minX = int.MaxValue, maxX = int.MinValue, minZ = int.MaxValue, maxZ = int.MinValue;
 		foreach ((int x, int z) in cells.Keys)
 		{
 			minX = Math.Min(minX, x); maxX = Math.Max(maxX, x); minZ = Math.Min(minZ, z); maxZ = Math.Max(maxZ, z);
 		}
-		StringBuilder board = new StringBuilder("board from x " + minX + " (" + mTileMarks + " tiles by type, B the active block, b another):\n");
+		board.AppendLine("board from x " + minX + " (" + mTileMarks + " tiles by type, B the active block, b another):");
 		for (int z = maxZ; z >= minZ; z--)
 		{
 			board.Append("z " + z.ToString().PadLeft(2) + " |");

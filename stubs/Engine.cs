@@ -37,6 +37,7 @@ namespace UnityEngine
 		{
 			RunStarts();
 			Broadcast("FixedUpdate");
+			RunStarts();
 			CheckTriggers();
 			RunStarts();
 			Broadcast("Update");
