@@ -42,5 +42,5 @@ public abstract class Play
 	protected static int Scene { get { return Engine.mLoadedLevel; } }
 
 	// The saved values as a new run reads them: from the file.
-	protected string Saved { get { return File.ReadAllText(mPrefsFile); } }
+	protected string Saved { get { return File.Exists(mPrefsFile) ? File.ReadAllText(mPrefsFile) : ""; } }
 }
