@@ -157,9 +157,12 @@ public static class Driver
 		foreach (GameObject go in all)
 		{
 			UILabel label = go.GetComponent<UILabel>();
-			if (label != null) text.AppendLine("label " + go.name + ": " + label.text.Replace("\n", " | "));
+			string name = go.transform.parent == null ? go.name : go.transform.parent.name + "/" + go.name;
+			if (label != null)
+				text.AppendLine("label " + name + ": " + label.text.Replace("\n", " | ")
+					+ (label.color.Equals(Color.white) ? "" : " (colour " + Num(label.color.r) + " " + Num(label.color.g) + " " + Num(label.color.b) + ")"));
 			UITexture texture = go.GetComponent<UITexture>();
-			if (texture != null) text.AppendLine("texture " + go.name + ": " + (texture.mainTexture == null ? "none" : texture.mainTexture.name) + " " + texture.width + "x" + texture.height);
+			if (texture != null) text.AppendLine("texture " + name + ": " + (texture.mainTexture == null ? "none" : texture.mainTexture.name) + " " + texture.width + "x" + texture.height);
 			if (go.GetComponent<GameFinishWindow>() != null || go.GetComponent<DialogWindow>() != null || go.GetComponent<GameNoteLabel>() != null
 				|| go.GetComponent<UISlider>() != null || go.GetComponent<LevelItemClick>() != null)
 				text.AppendLine("window " + go.name + " at " + go.transform.localPosition + " scale " + Num(go.transform.localScale.x));
