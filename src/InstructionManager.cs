@@ -98,10 +98,9 @@ public class InstructionManager : MonoBehaviour {
 			mInfoLabelLoc.key = "FMD";
 			break;
 		default:
-			// Any number outside 0 to 9 shows the cube with its behaviour removed, so it cannot be
-			// controlled, and keeps the previous label key.
+			// Any number outside 0 to 9 shows the cube, whose behaviour is removed from the shown
+			// copy below so it cannot be controlled, and keeps the previous label key.
 			item = (GameObject) Resources.Load("prefabs/blox");
-			Destroy(item.GetComponent<CubeBehaviour>());
 			break;
         }
 		
@@ -109,6 +108,9 @@ public class InstructionManager : MonoBehaviour {
 		// null on the first call.
 		Destroy(mShowItem);
 		mShowItem = Instantiate(item, mShowPisition, GlobalParams.mRotation) as GameObject;
+		// The loaded prefab is an asset and cannot lose a component; the copy can. Tiles have no
+		// CubeBehaviour, and Destroy ignores the null.
+		Destroy(mShowItem.GetComponent<CubeBehaviour>());
 		ShowCam.target = mShowItem.transform;
 		mInfoLabelLoc.Localize();
     }
