@@ -85,9 +85,12 @@ public static class Driver
 		{
 			GameObject clicked = Found(rest);
 			(string, string) message;
-			if (clicked != null) clicked.SendMessage("OnClick");
-			if (clicked != null && Scenes.mClicks.TryGetValue(rest, out message) && GameObject.Find(message.Item1) != null)
-				GameObject.Find(message.Item1).SendMessage(message.Item2);
+			if (clicked != null)
+			{
+				clicked.SendMessage("OnClick");
+				if (Scenes.mClicks.TryGetValue(rest, out message) && GameObject.Find(message.Item1) != null)
+					GameObject.Find(message.Item1).SendMessage(message.Item2);
+			}
 		}
 		else if (words[0] == "send" && words.Length > 2)
 		{

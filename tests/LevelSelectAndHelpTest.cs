@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -95,12 +94,7 @@ public class LevelSelectAndHelpTest : Play
 	[Fact]
 	public void HelpTurnsOnePagePerTapAndShowsTheBanner()
 	{
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try { Boot(5); }
-		finally { Console.SetOut(console); }
-		Assert.Contains("plugin: showBanner()", output.ToString());
+		Assert.Contains("plugin: showBanner()", Printed(() => Boot(5)));
 		Assert.Equal("figure_cube", Image("upTexture"));
 		Assert.Equal("figure_activecube", Image("lowerTexture"));
 		Assert.Equal("Swipe or press the arrows to roll the block.", Text("upLabel"));

@@ -24,6 +24,17 @@ public abstract class Play
 		GameManager.mLevelNumber = 1;
 	}
 
+	// What the scripts and the plugin stand-in print while the action runs.
+	protected static string Printed(Action pAction)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try { pAction(); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
 	protected static void Boot(int pScene, int pStage = 0, int pLevel = 0) { Driver.Boot(pScene, pStage, pLevel); }
 
 	protected static void Run(params string[] pCommands)

@@ -1,18 +1,13 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class ShowcaseDialogLabelsTest : Play
 {
-	private static string Printed(Action pAction)
+	private static void Sound(bool pOn)
 	{
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try { pAction(); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
+		Assert.Equal(pOn ? "sound_enable" : "sound_disable", Image("Mute Icon"));
+		Assert.Equal(pOn ? 1 : 0, AudioListener.volume);
 	}
 
 	[Fact]
@@ -40,18 +35,14 @@ public class ShowcaseDialogLabelsTest : Play
 	public void MuteButtonTogglesTheVolumeAndKeepsTheChoice()
 	{
 		Boot(4, 1, 1);
-		Assert.Equal("sound_enable", Image("Mute Icon"));
-		Assert.Equal(1, AudioListener.volume);
+		Sound(true);
 		Run("click Button - Mute");
-		Assert.Equal("sound_disable", Image("Mute Icon"));
-		Assert.Equal(0, AudioListener.volume);
+		Sound(false);
 		AudioListener.volume = 1;
 		Boot(4, 1, 1);
-		Assert.Equal("sound_disable", Image("Mute Icon"));
-		Assert.Equal(0, AudioListener.volume);
+		Sound(false);
 		Run("click Button - Mute");
-		Assert.Equal("sound_enable", Image("Mute Icon"));
-		Assert.Equal(1, AudioListener.volume);
+		Sound(true);
 	}
 
 	[Fact]
