@@ -66,7 +66,7 @@ namespace UnityEngine
 	{
 		// Each renderer has its own material; a copy starts with a new one.
 		private Material mMaterial;
-		public Material material { get { return mMaterial ?? (mMaterial = new Material()); } set { mMaterial = value; } }
+		public Material material { get { return mMaterial ?? (mMaterial = new Material()); } }
 	}
 
 	public class Camera : Behaviour { }

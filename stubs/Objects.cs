@@ -34,7 +34,6 @@ namespace UnityEngine
 		internal List<Component> mComponents = new List<Component>();
 		private bool mActiveSelf = true;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string pName)
 		{
 			name = pName;
@@ -115,8 +114,6 @@ namespace UnityEngine
 		public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
-		public T AddComponent<T>() where T : Component, new() { return gameObject.AddComponent<T>(); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
