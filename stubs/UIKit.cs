@@ -51,11 +51,11 @@ public class UILocalize : MonoBehaviour
 	private static Dictionary<string, string> mEnglish;
 	public string key;
 
-	// Sets the label of this object to the key's English text.
+	// Sets the label of this object to the key's English text; with no key the label is left empty.
 	public void Localize()
 	{
 		UILabel label = GetComponent<UILabel>();
-		if (label != null) label.text = getLocalizedStrings(key);
+		if (label != null) label.text = getLocalizedStrings(key) ?? "";
 	}
 
 	// English text of "KEY = text" lines in Resources/English; an unknown key gives itself.

@@ -32,6 +32,15 @@ public class ShowcaseDialogLabelsTest : Play
 	}
 
 	[Fact]
+	public void BlockShownFirstLeavesTheTextEmptyAndTheScreenStillShows()
+	{
+		Boot(6);
+		Assert.Contains("label infoLabel: " + Environment.NewLine, Printed(() => Run("click 10", "show")));
+		Run("click 2");
+		Assert.StartsWith("Wooden tile", Text("infoLabel"));
+	}
+
+	[Fact]
 	public void MuteButtonTogglesTheVolumeAndKeepsTheChoice()
 	{
 		Boot(4, 1, 1);
