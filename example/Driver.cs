@@ -163,16 +163,16 @@ public static class Driver
 			string name = go.transform.parent == null ? go.name : go.transform.parent.name + "/" + go.name;
 			if (label != null)
 				text.AppendLine("label " + name + ": " + label.text.Replace("\n", " | ")
-					+ (label.color.Equals(Color.white) ? "" : " (colour " + Num(label.color.r) + " " + Num(label.color.g) + " " + Num(label.color.b) + ")"));
+					+ (label.color.Equals(Color.white) ? "" : " (colour " + Mathf.Text(label.color.r) + " " + Mathf.Text(label.color.g) + " " + Mathf.Text(label.color.b) + ")"));
 			UITexture texture = go.GetComponent<UITexture>();
 			if (texture != null) text.AppendLine("texture " + name + ": " + (texture.mainTexture == null ? "none" : texture.mainTexture.name) + " " + texture.width + "x" + texture.height);
 			if (go.GetComponent<GameFinishWindow>() != null || go.GetComponent<DialogWindow>() != null || go.GetComponent<GameNoteLabel>() != null
 				|| go.GetComponent<UISlider>() != null || go.GetComponent<LevelItemClick>() != null)
-				text.AppendLine("window " + go.name + " at " + go.transform.localPosition + " scale " + Num(go.transform.localScale.x));
+				text.AppendLine("window " + go.name + " at " + go.transform.localPosition + " scale " + Mathf.Text(go.transform.localScale.x));
 			SmoothFollow follow = go.GetComponent<SmoothFollow>();
 			if (follow != null)
-				text.AppendLine("camera " + go.name + " at " + go.transform.position + " yaw " + Num(go.transform.eulerAngles.y)
-					+ (follow.target == null ? "" : ", following " + follow.target.name + " at " + follow.target.position + " turned " + Num(follow.target.eulerAngles.y)));
+				text.AppendLine("camera " + go.name + " at " + go.transform.position + " yaw " + Mathf.Text(go.transform.eulerAngles.y)
+					+ (follow.target == null ? "" : ", following " + follow.target.name + " at " + follow.target.position + " turned " + Mathf.Text(follow.target.eulerAngles.y)));
 			foreach (AudioSource source in go.GetComponents<AudioSource>())
 				if (source.loop && source.isPlaying && source.clip != null) text.AppendLine("music " + source.clip.name);
 			if (go.name.EndsWith("Snow(Clone)") || go.name.EndsWith("Rain(Clone)") || go.name == "Blizzard(Clone)") text.AppendLine("weather " + go.name);
@@ -181,12 +181,6 @@ public static class Driver
 		}
 		text.Append(Board());
 		return text.ToString();
-	}
-
-	private static string Num(float f)
-	{
-		double d = Math.Round(f, 2);
-		return (d == 0 ? 0 : d).ToString(CultureInfo.InvariantCulture);
 	}
 
 	// The active block is drawn with the unlit shader (CubeBehaviour.SetActive).
@@ -209,7 +203,7 @@ public static class Driver
 	private static string Size(Transform t)
 	{
 		Vector3 e = Extent(t);
-		return Num(e.x) + "x" + Num(e.y) + "x" + Num(e.z);
+		return Mathf.Text(e.x) + "x" + Mathf.Text(e.y) + "x" + Mathf.Text(e.z);
 	}
 
 	private static readonly string mTileMarks = ".cDwLTtxm?";
@@ -222,7 +216,7 @@ public static class Driver
 		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Floor"))
 		{
 			Floor floor = go.GetComponent<Floor>();
-			if (floor != null && floor.mType == FloorType.MoveFloor) board.AppendLine("move floor " + go.name + " turned " + Num(go.transform.eulerAngles.y));
+			if (floor != null && floor.mType == FloorType.MoveFloor) board.AppendLine("move floor " + go.name + " turned " + Mathf.Text(go.transform.eulerAngles.y));
 			if (floor != null && go.transform.position == floor.mPosition)
 				cells[((int)Math.Round(floor.mPosition.x), (int)Math.Round(floor.mPosition.z))] = mTileMarks[(int)floor.mType];
 		}
