@@ -137,7 +137,7 @@ public class CubeBehaviour : MonoBehaviour
         {
             // Rotates 250 degrees per second about the leading bottom edge. The roll stops once
             // the position crosses targetPosition, and CubeStop then snaps it exactly.
-            mCubeTransform.RotateAround(mRotatePoint, mRotateVecDir, 250f * Time.smoothDeltaTime);
+            mCubeTransform.RotateAround(mRotatePoint, mRotateVecDir, 250f * Time.fixedDeltaTime);
             if (direction == CubeMoveDirection.Forward)
             {
                 if (mCubeTransform.position.z >= targetPosition)
@@ -197,7 +197,7 @@ public class CubeBehaviour : MonoBehaviour
         }
         else if (isUpDown)
         {
-            mCubeTransform.Translate(moveDirection * 30 * Time.smoothDeltaTime);
+            mCubeTransform.Translate(moveDirection * 30 * Time.fixedDeltaTime);
             // A falling block stops updating once it is below −40 and is left there.
             if (mCubeTransform.position.y < -40f)
             {
@@ -666,7 +666,7 @@ public class CubeBehaviour : MonoBehaviour
                                 DisplayMessageNote("HiddenLvlOpenedNote");
                             }
                         }
-                        else if (mLZlist.Count == 1 && mLZlist[0].mType == FloorType.XTrigger || mLZlist[0].mType == FloorType.Trigger)
+                        else if (mLZlist.Count == 1 && (mLZlist[0].mType == FloorType.XTrigger || mLZlist[0].mType == FloorType.Trigger))
                         {
                             mLZlist[0].TriggerInvoke(this);
 

@@ -35,7 +35,7 @@ public class FloorCreator
 
     
 
-    private static Quaternion rotation = new Quaternion(0, 0, 0, 0);
+    private static Quaternion rotation = Quaternion.identity;
     public void Create()
     {
         GameObject mFloorObj;

@@ -42,9 +42,9 @@ public class GameManager : MonoBehaviour
     private GameObject currentWeather;
     private CubeBehaviour cube;
     /// <summary>
-    /// All-zero quaternion passed as the spawn rotation of the block.
+    /// Identity quaternion passed as the spawn rotation of the block.
     /// </summary>
-    private static Quaternion rotation = new Quaternion(0, 0, 0, 0);
+    private static Quaternion rotation = Quaternion.identity;
     private readonly int FloorY = 2;
     private static readonly int minHeight = 3;
     private static readonly int maxHeight = 18;
@@ -85,77 +85,77 @@ public class GameManager : MonoBehaviour
         Helper.HideBannerAds();
     }
 
-    void FixedUpdate()
+    void Update()
     {
-        // Key input is polled in FixedUpdate, so a key release between physics steps can be
-        // missed.
+        // Input is read once a frame: a key let go or a touch begun lasts one frame.
         if (Input.GetKeyUp(KeyCode.Escape))
         {
             Exit();
         }
-        else
+        //if in setting mode and no sliding, check setting condition
+        else if (isSliderShow && !isSliderMove)
         {
-            //if in setting mode and no sliding, check setting condition
-            if (isSliderShow && !isSliderMove)
+            if (Input.touchCount == 1)
             {
-                if (Input.touchCount == 1)
+                if (Input.GetTouch(0).phase == TouchPhase.Began)
                 {
-                    if (Input.GetTouch(0).phase == TouchPhase.Began)
+                    if (isTouchInSlideSettingScope(Input.GetTouch(0).position))
                     {
-                        if (isTouchInSlideSettingScope(Input.GetTouch(0).position))
+                    }
+                    else
+                    {
+                        if (isSliderShow)
                         {
-                        }
-                        else
-                        {
-                            if (isSliderShow)
-                            {
-                                OnSettingButton();
-                            }
+                            OnSettingButton();
                         }
                     }
                 }
             }
-            else if (isSliderMove)
+        }
+    }
+
+    void FixedUpdate()
+    {
+        if (isSliderMove)
+        {
+            if (isSliderShow)
             {
-                if (isSliderShow)
+                UISprite[] sprites = mSliderHorizontal.GetComponents<UISprite>();
+                foreach (UISprite s in sprites)
                 {
-                    UISprite[] sprites = mSliderHorizontal.GetComponents<UISprite>();
-                    foreach (UISprite s in sprites)
-                    {
-                        Color colorBG = s.renderer.material.color;
-                        // Alpha follows how far the horizontal slider has travelled toward
-                        // hshow.x.
-                        colorBG.a = mSliderHorizontal.transform.localPosition.x / hshow.x; 
-                        s.renderer.material.color = colorBG;
-                    }
-                    
-                    mSliderHorizontal.transform.localPosition = Vector3.Lerp(mSliderHorizontal.transform.localPosition, hshow, 0.3f);
-                    mSliderVertical.transform.localPosition = Vector3.Lerp(mSliderVertical.transform.localPosition, vshow, 0.3f);
-                    // Signed difference, so any position at or past the target counts as arrived.
-                    if ((mSliderHorizontal.transform.localPosition.x - hshow.x < 0.1f))
-                    {
-                        if ((mSliderVertical.transform.localPosition.y - vshow.y < 0.1f))
-                        {
-                            isSliderMove = false;
-                        }
-                    }
-                    
+                    Color colorBG = s.renderer.material.color;
+                    // Alpha follows how far the horizontal slider has travelled toward
+                    // hshow.x.
+                    colorBG.a = mSliderHorizontal.transform.localPosition.x / hshow.x; 
+                    s.renderer.material.color = colorBG;
                 }
-                else
+                
+                mSliderHorizontal.transform.localPosition = Vector3.Lerp(mSliderHorizontal.transform.localPosition, hshow, 0.3f);
+                mSliderVertical.transform.localPosition = Vector3.Lerp(mSliderVertical.transform.localPosition, vshow, 0.3f);
+                // Signed difference, so any position at or past the target counts as arrived.
+                if ((mSliderHorizontal.transform.localPosition.x - hshow.x < 0.1f))
                 {
-                    
-                    mSliderHorizontal.transform.localPosition = Vector3.Lerp(mSliderHorizontal.transform.localPosition, hhide, 0.3f);
-                    mSliderVertical.transform.localPosition = Vector3.Lerp(mSliderVertical.transform.localPosition, vhide, 0.3f);
-                    if ((mSliderHorizontal.transform.localPosition.x - hhide.x < 0.1f))
+                    if ((mSliderVertical.transform.localPosition.y - vshow.y < 0.1f))
                     {
-                        if((mSliderVertical.transform.localPosition.y - vhide.y < 0.1f))
-                        {
-                            isSliderMove = false;
-                            // Settings are saved and the block re-enabled only once the hide slide
-                            // finishes.
-                            SaveSliderSetting();
-                            cube.isAlive = true;
-                        }
+                        isSliderMove = false;
+                    }
+                }
+                
+            }
+            else
+            {
+                
+                mSliderHorizontal.transform.localPosition = Vector3.Lerp(mSliderHorizontal.transform.localPosition, hhide, 0.3f);
+                mSliderVertical.transform.localPosition = Vector3.Lerp(mSliderVertical.transform.localPosition, vhide, 0.3f);
+                if ((mSliderHorizontal.transform.localPosition.x - hhide.x < 0.1f))
+                {
+                    if((mSliderVertical.transform.localPosition.y - vhide.y < 0.1f))
+                    {
+                        isSliderMove = false;
+                        // Settings are saved and the block re-enabled only once the hide slide
+                        // finishes.
+                        SaveSliderSetting();
+                        cube.isAlive = true;
                     }
                 }
             }

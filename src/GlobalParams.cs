@@ -98,9 +98,9 @@ public class GlobalParams {
 	public static readonly int CURRENCY_BUY_STAGE5_COST = 30;
 
 	/// <summary>
-	/// All four components are zero, so this is not the identity quaternion.
+	/// The identity quaternion: spawned objects start unturned.
 	/// </summary>
-	public static readonly Quaternion mRotation = new Quaternion(0, 0, 0, 0);
+	public static readonly Quaternion mRotation = Quaternion.identity;
 	public static readonly Vector3 mInitPosition = new Vector3(0, 0, 0);
 
 	/// <summary>

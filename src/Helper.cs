@@ -75,7 +75,7 @@ public class Helper : MonoBehaviour {
     private static bool CheckStageAllStar(int pStage)
     {
         // Only the regular levels count; the two hidden level slots are skipped.
-        for (int i = 1; i <= GlobalParams.MAX_LEVEL_NUMBER; i++)
+        for (int i = 1; i <= GlobalParams.MAX_LEVEL_NUMBER - 2; i++)
         {
             if (GetLevelStar(pStage, i) != 3)
             {
@@ -412,15 +412,19 @@ public class Helper : MonoBehaviour {
 
     public static void InitializeSplashAd()
     {
-		// These have no platform check, unlike the banner calls.
-		AndroidPluginInstance.Call("initSplashAd");
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            AndroidPluginInstance.Call("initSplashAd");
+        }
     }
 	
 
     public static void ShowSplashAd()
     {
-		AndroidPluginInstance.Call("showSplashAd");
-		
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            AndroidPluginInstance.Call("showSplashAd");
+        }
     }
 
     #endregion
@@ -433,7 +437,10 @@ public class Helper : MonoBehaviour {
     
     public static void GoogleInAppBilling()
 	{
-		AndroidPluginInstance.Call("BuyCrystal");
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            AndroidPluginInstance.Call("BuyCrystal");
+        }
     }
 
     #endregion

@@ -35,13 +35,16 @@ public class InstructionManager : MonoBehaviour {
 		mInfoLabelLoc = GameObject.Find("infoLabel").GetComponent<UILocalize>();
 	}
 	
-	// Update is called once per frame
 	void FixedUpdate () {
 		//自动旋转
 		if(mShowItem != null)
 		{
 			mShowItem.transform.Rotate(0, Constant.menuItemRotationSpeed, 0);
 		}
+	}
+
+	// Update is called once per frame, so a key let go is seen once.
+	void Update () {
 		// Escape is also the Android back key.
 		if (Input.GetKeyUp(KeyCode.Escape))
         {

@@ -92,7 +92,7 @@ public class LevelItemClick : MonoBehaviour {
         if (GameManager.mStageNumber == StageManager.mUnlockStage)
         {
             //关卡比解锁关卡大，就是不可解锁的关卡
-			if(mLevelNum > LevelManager.mUnlockLevel){
+			if(mLevelNum > LevelManager.mUnlockLevel && mLevelNum > 1){
 				isActive = false;
                 // This uses star from Initialize, so setReadyPosition must call Initialize first.
                 star.mainTexture = (Texture2D)Resources.Load("drawable/lock");

@@ -223,7 +223,6 @@ namespace UnityEngine
 	{
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float deltaTime { get { return 0.02f; } }
-		public static float smoothDeltaTime { get { return 0.02f; } }
 	}
 
 	public enum KeyCode { UpArrow, DownArrow, LeftArrow, RightArrow, Escape }

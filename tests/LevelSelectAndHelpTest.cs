@@ -53,6 +53,11 @@ public class LevelSelectAndHelpTest : Play
 		Assert.Equal(3, GameManager.mLevelNumber);
 		Boot(3, 1, 1);
 		Assert.Equal("star_b_0", Star(16));
+		// With 0 saved as the unlock level, level 1 is still open, and shows so.
+		PlayerPrefs.SetInt(GlobalParams.UNLOCK_LEVEL_TAG, 0);
+		Boot(3, 2, 1);
+		Assert.Equal("star_b_0", Star(1));
+		Assert.Equal("lock", Star(2));
 	}
 
 	[Fact]

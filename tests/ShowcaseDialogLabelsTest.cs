@@ -123,14 +123,15 @@ public class ShowcaseDialogLabelsTest : Play
 		Boot(1);
 		Helper.SetLevelStar(2, 3, 2);
 		Assert.Equal(2, Helper.GetLevelStar(2, 3));
-		for (int level = 1; level <= 16; level++) Helper.SetLevelStar(1, level, 3);
+		// Three stars on the regular levels 1 to 14 open the hidden level 15; 15 and 16 need none.
+		for (int level = 1; level <= 14; level++) Helper.SetLevelStar(1, level, 3);
 		Assert.True(Helper.CheckHiddenLevelOpened(1, 15));
 		Assert.False(Helper.CheckHiddenLevelOpened(1, 16));
 		Assert.False(Helper.CheckHiddenLevelOpened(2, 15));
-		Assert.Equal(48, Helper.GetStageStarCount(1));
-		Assert.Equal(50, Helper.GetTotalStarCount());
+		Assert.Equal(42, Helper.GetStageStarCount(1));
+		Assert.Equal(44, Helper.GetTotalStarCount());
 		for (int stage = 2; stage <= 5; stage++)
-			for (int level = 1; level <= 16; level++) Helper.SetLevelStar(stage, level, 3);
+			for (int level = 1; level <= 14; level++) Helper.SetLevelStar(stage, level, 3);
 		for (int stage = 1; stage <= 5; stage++) Assert.True(Helper.CheckHiddenLevelOpened(stage, 16));
 	}
 
