@@ -35,7 +35,7 @@ public class CubeBehaviour : MonoBehaviour
     /// Resting heights: highY for an upright block, lowY for a lying block or a split half.
     /// CubeStop tells the two apart with a 1 to 2.7 band.
     /// </summary>
-    private float highY = 3.1f, lowY = 2.6f, targetPosition;
+    private float highY = GlobalParams.CUBE_STAND_HIGHY, lowY = GlobalParams.CUBE_LIED_LOWY, targetPosition;
     private string mStepstring;
     private Vector3 bloxDirection;
     /// <summary>
@@ -78,7 +78,7 @@ public class CubeBehaviour : MonoBehaviour
         mFloorBrakeSound = gameObject.AddComponent<AudioSource>();
 
         // From stage 4 on, no break clip is loaded, so the source has no clip.
-        if (GameManager.mStageNumber > 3)
+        if (GameManager.mStageNumber > GlobalParams.AUTUMN_STAGETAG)
         {
         }
         else

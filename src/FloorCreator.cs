@@ -46,9 +46,9 @@ public class FloorCreator
         else if (mType == FloorType.Disposable)
         {
             // Wood and ice tiles sit slightly higher than the floor height 2.
-            mPosition.y = 2.05f;
+            mPosition.y = GlobalParams.FLOORY_THIN;
             // Stages above 3 use ice, the others wood.
-            if (GameManager.mStageNumber > 3)
+            if (GameManager.mStageNumber > GlobalParams.AUTUMN_STAGETAG)
             {
                 mFloorObj = Resources.Load("prefabs/ice_crack") as GameObject;
             }
@@ -59,8 +59,8 @@ public class FloorCreator
         }
         else if (mType == FloorType.Weak)
         {
-            mPosition.y = 2.05f;
-            if (GameManager.mStageNumber > 3)
+            mPosition.y = GlobalParams.FLOORY_THIN;
+            if (GameManager.mStageNumber > GlobalParams.AUTUMN_STAGETAG)
             {
                 mFloorObj = Resources.Load("prefabs/ice") as GameObject;
             }

@@ -338,13 +338,13 @@ public class GameManager : MonoBehaviour
     private void LoadWeather()
     {
         currentWeather = null;
-        if (mStageNumber == 2)//in summer there is no weather
+        if (mStageNumber == GlobalParams.SUMMER_STAGETAG)//in summer there is no weather
         {
             return;
         }
         // seed is 0 to 99, so a percentage constant reads directly as a chance.
         int seed = Random.Range(0,100);
-        if (mStageNumber == 1 || mStageNumber==3)//rain in sping and autumn
+        if (mStageNumber == GlobalParams.SPRING_STAGETAG || mStageNumber == GlobalParams.AUTUMN_STAGETAG)//rain in sping and autumn
         {
             if (seed < GlobalParams.RAINDAY_PERCENTAGE)
             {
@@ -354,7 +354,7 @@ public class GameManager : MonoBehaviour
                 bgmAS.loop = true;
             }
         }
-        else if (mStageNumber == 4) //snow in winter
+        else if (mStageNumber == GlobalParams.WINTER_STAGETAG) //snow in winter
         {
             if (seed < GlobalParams.SNOWDAY_PERCENTAGE)
             {

@@ -117,7 +117,7 @@ public class HelpManager : MonoBehaviour {
 	public void highlightDot(){
 		// Looks up dots by the GameObject names "1" to "5"; Find throws a null reference here if
 		// one is missing.
-		for(int i = 1; i < 6; i++){
+		for(int i = 1; i <= maxPage; i++){
 			UILabel currentCircle = GameObject.Find(i.ToString()).GetComponent<UILabel>();
 			if(currentPage == i){
 				currentCircle.color = Color.white;

@@ -27,7 +27,7 @@ public class LevelManager : MonoBehaviour {
 		Vector3 pos = Vector3.zero;
 		// Rows run from y=3 down to y=-3 with 4-|y| slots each (1,2,3,4,3,2,1), which adds up to
 		// exactly 16 buttons; a GameObject named "1" to "16" must exist for each.
-		for(int i=1; i<17; i++){
+		for(int i=1; i<=GlobalParams.MAX_LEVEL_NUMBER; i++){
 			LevelItemClick currentlevelitem = GameObject.Find(i.ToString()).GetComponent<LevelItemClick>(); 
 			if(i == 1){
 				y = 3;//the first level in row 3
