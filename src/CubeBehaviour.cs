@@ -319,26 +319,20 @@ public class CubeBehaviour : MonoBehaviour
             float muRelative = mfdirection / 90;
             float var = 0.4f;
 
-            string direc = string.Empty;
-
             if (muRelative < var || muRelative > 4 - var)
             {
-                direc = "right";
                 CubeRoll(CubeMoveDirection.Right);
             }
             else if (muRelative >= 1 - var && muRelative <= 1 + var)
             {
-                direc = "forward";
                 CubeRoll(CubeMoveDirection.Forward);
             }
             else if (muRelative >= 2 - var && muRelative <= 2 + var)
             {
-                direc = "left";
                 CubeRoll(CubeMoveDirection.Left);
             }
             else if (muRelative >= 3 - var && muRelative <= 3 + var)
             {
-                direc = "backward";
                 CubeRoll(CubeMoveDirection.Back);
             }
         }
@@ -376,10 +370,8 @@ public class CubeBehaviour : MonoBehaviour
 
     private void PresentDestination()
     {
-        // Needs a scene object named "Destination(Clone)". This local value shadows the field, and
-        // TakePresentation sets the field.
-        Vector3 mPresentationPosition = GameObject.Find("Destination(Clone)").gameObject.transform.position;
-        TakePresentation(mPresentationPosition);
+        // Needs a scene object named "Destination(Clone)".
+        TakePresentation(GameObject.Find("Destination(Clone)").transform.position);
     }
 
     void Fall()

@@ -91,7 +91,7 @@ public class FloorCreator
             mFloorObj = Resources.Load("prefabs/floor") as GameObject;
         }
         // Each tile starts at a random point and flies to its place.
-        Vector3 tempInitPosition = new Vector3((float)UnityEngine.Random.Range(-30, 30), (float)UnityEngine.Random.Range(-15, 15), (float)UnityEngine.Random.Range(-30, 30));
+        Vector3 tempInitPosition = new Vector3(UnityEngine.Random.Range(-30, 30), UnityEngine.Random.Range(-15, 15), UnityEngine.Random.Range(-30, 30));
         GameObject FloorObj = UnityEngine.Object.Instantiate(mFloorObj, tempInitPosition, rotation) as GameObject;
         if (mType != FloorType.Destination)
         {

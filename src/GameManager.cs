@@ -209,7 +209,7 @@ public class GameManager : MonoBehaviour
         XmlDocument xdoc = new XmlDocument();
         // A null resolver stops the parser loading external entities.
         xdoc.XmlResolver = null;
-        xdoc.LoadXml(LevelXML.text.ToString().Trim());
+        xdoc.LoadXml(LevelXML.text.Trim());
         XmlNode xLevel=xdoc.SelectSingleNode("Level");
         // The root "Level" element must carry minstep; a missing root or attribute throws.
         int.TryParse(xLevel.Attributes["minstep"].Value,out mMinStep);
@@ -222,9 +222,7 @@ public class GameManager : MonoBehaviour
                 string type = xn.Attributes["type"].Value;
                 // Position is "x-z"; int.Parse throws on anything not an integer.
                 string[] position = xn.Attributes["position"].Value.Split('-');
-                Vector3 test = new Vector3((float)(int.Parse(position[0])),
-                                                 (float)FloorY,
-                                                 (float)(int.Parse(position[1])));
+                Vector3 test = new Vector3(int.Parse(position[0]), FloorY, int.Parse(position[1]));
                 FloorType theType = FloorType.Normal;
                 // Unknown type codes are skipped without a tile.
                 if (type == "0")
@@ -426,9 +424,8 @@ public class GameManager : MonoBehaviour
         {
             return;
         }
-        int height = (int)mSmoothFollow.height;
         // Maps slider 0..1 to height 3..18, e.g. 0.1 gives (int)1.5 + 3 = 4.
-        height = (int)((maxHeight - minHeight) * mSliderVertical.value) + minHeight;
+        int height = (int)((maxHeight - minHeight) * mSliderVertical.value) + minHeight;
         SetSmoothFollowHeight(height);
     }
     
@@ -552,7 +549,7 @@ public class GameManager : MonoBehaviour
             
             finishtag.mainTexture=Resources.Load("drawable/stage_5")as Texture2D;
             // starlevel is only printed; with mMinStep 0 it is infinite or NaN.
-            float starlevel= (float)mStepCount / (float)mMinStep;
+            float starlevel= (float)mStepCount / mMinStep;
             print("offvalue: " + starlevel);
             int finalStarValue=0;
             // Stars: at most minstep gives 3, under 1.5 times gives 2, else 1; e.g. minstep 10

@@ -95,9 +95,7 @@ public class GameNoteLabel : MonoBehaviour
             mLabel = gameObject.GetComponent<UILabel>();
         }
         // The localized text is a format string with {0} taking pMsgValue.
-        string mText = mLoc.getLocalizedStrings(pMsgKey);
-        mText = string.Format(mText, pMsgValue);
-        mLabel.text = mText;
+        mLabel.text = string.Format(mLoc.getLocalizedStrings(pMsgKey), pMsgValue);
         mStartDisplay = true;
         tempScale = 0;
     }

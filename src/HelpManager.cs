@@ -79,8 +79,8 @@ public class HelpManager : MonoBehaviour {
 			lowerLabel.key = "FTAD";
 			break;
 		case 3:
-			upTexture.mainTexture = (Texture2D) Resources.Load("drawable/figure_weak");;
-			lowerTexture.mainTexture = (Texture2D) Resources.Load("drawable/figure_cracked");;
+			upTexture.mainTexture = (Texture2D) Resources.Load("drawable/figure_weak");
+			lowerTexture.mainTexture = (Texture2D) Resources.Load("drawable/figure_cracked");
 			
 			upLabel.key = "FD";
 			lowerLabel.key = "FCD";
