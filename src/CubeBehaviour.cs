@@ -317,21 +317,21 @@ public class CubeBehaviour : MonoBehaviour
             // Quarter turns. For example, a 100° drag with a 0° camera gives 1.11, which is
             // forward; 0.4 to 0.6 falls in no window.
             float muRelative = mfdirection / 90;
-            float var = 0.4f;
+            float window = 0.4f;
 
-            if (muRelative < var || muRelative > 4 - var)
+            if (muRelative < window || muRelative > 4 - window)
             {
                 CubeRoll(CubeMoveDirection.Right);
             }
-            else if (muRelative >= 1 - var && muRelative <= 1 + var)
+            else if (muRelative >= 1 - window && muRelative <= 1 + window)
             {
                 CubeRoll(CubeMoveDirection.Forward);
             }
-            else if (muRelative >= 2 - var && muRelative <= 2 + var)
+            else if (muRelative >= 2 - window && muRelative <= 2 + window)
             {
                 CubeRoll(CubeMoveDirection.Left);
             }
-            else if (muRelative >= 3 - var && muRelative <= 3 + var)
+            else if (muRelative >= 3 - window && muRelative <= 3 + window)
             {
                 CubeRoll(CubeMoveDirection.Back);
             }

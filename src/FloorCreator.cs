@@ -114,18 +114,18 @@ public class FloorCreator
 /// </summary>
 public class TargetableFloor : FloorCreator
 {
-    public TargetableFloor(Vector3 position, FloorType pType ,string pID,string pTargetPisition)
+    public TargetableFloor(Vector3 position, FloorType pType ,string pID,string pTargetPosition)
     {
         mPosition = position;
         mType = pType;
         mTransportID = pID;
-        mTargetTransportPosition = pTargetPisition;
+        mTargetTransportPosition = pTargetPosition;
     }
     public string TransportID
     {
         get { return mTransportID; }
     }
-    public string margetTransportPosition
+    public string TargetTransportPosition
     {
         get { return mTargetTransportPosition; }
     }

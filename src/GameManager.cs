@@ -222,63 +222,63 @@ public class GameManager : MonoBehaviour
                 string type = xn.Attributes["type"].Value;
                 // Position is "x-z"; int.Parse throws on anything not an integer.
                 string[] position = xn.Attributes["position"].Value.Split('-');
-                Vector3 test = new Vector3(int.Parse(position[0]), FloorY, int.Parse(position[1]));
+                Vector3 floorPosition = new Vector3(int.Parse(position[0]), FloorY, int.Parse(position[1]));
                 FloorType theType = FloorType.Normal;
                 // Unknown type codes are skipped without a tile.
                 if (type == "0")
                 {
                     theType = FloorType.Normal;
-                    mFloorList.Add(new FloorCreator(test, theType));
+                    mFloorList.Add(new FloorCreator(floorPosition, theType));
                 }
                 else if (type == "1")
                 {
                     theType = FloorType.Disposable;
-                    mFloorList.Add(new FloorCreator(test, theType));
+                    mFloorList.Add(new FloorCreator(floorPosition, theType));
                 }
                 else if (type == "2")
                 {
                     theType = FloorType.Destination;
-                    mFloorList.Add(new FloorCreator(test, theType));
+                    mFloorList.Add(new FloorCreator(floorPosition, theType));
                 }
                 else if (type == "3")
                 {
                     theType = FloorType.Weak;
-                    mFloorList.Add(new FloorCreator(test, theType));
+                    mFloorList.Add(new FloorCreator(floorPosition, theType));
                 }
                 else if (type == "4")
                 {
                     theType = FloorType.LandingZone;
                     // If several landing zones exist the last one wins; with none the block spawns
                     // at the origin column.
-                    mLZPosition = test;
-                    mFloorList.Add(new FloorCreator(test, theType));
+                    mLZPosition = floorPosition;
+                    mFloorList.Add(new FloorCreator(floorPosition, theType));
                     
                 }
                 else if (type == "5")
                 {
                     theType = FloorType.Transport;
-                    mFloorList.Add(new TargetableFloor(test, theType, xn.Attributes["id"].Value, xn.Attributes["targetposition"].Value));
+                    mFloorList.Add(new TargetableFloor(floorPosition, theType, xn.Attributes["id"].Value, xn.Attributes["targetposition"].Value));
                 }
                 else if (type == "6")
                 {
                     theType = FloorType.Trigger;
-                    mFloorList.Add(new TargetableFloor(test, theType, xn.Attributes["id"].Value, xn.Attributes["targetposition"].Value));
+                    mFloorList.Add(new TargetableFloor(floorPosition, theType, xn.Attributes["id"].Value, xn.Attributes["targetposition"].Value));
                 }
                 else if (type == "7")
                 {
                     theType = FloorType.XTrigger;
-                    mFloorList.Add(new TargetableFloor(test, theType, xn.Attributes["id"].Value, xn.Attributes["targetposition"].Value));
+                    mFloorList.Add(new TargetableFloor(floorPosition, theType, xn.Attributes["id"].Value, xn.Attributes["targetposition"].Value));
                 }
                 else if (type == "8")
                 {
                     theType = FloorType.MoveFloor;
                     // Moving floors carry no id, only a target.
-                    mFloorList.Add(new TargetableFloor(test, theType, null, xn.Attributes["targetposition"].Value));
+                    mFloorList.Add(new TargetableFloor(floorPosition, theType, null, xn.Attributes["targetposition"].Value));
                 }
                 else if (type == "9")
                 {
                     theType = FloorType.Mystery;
-                    mFloorList.Add(new FloorCreator(test, theType,xn.Attributes["id"].Value));
+                    mFloorList.Add(new FloorCreator(floorPosition, theType,xn.Attributes["id"].Value));
                 }
             }
         }

@@ -23,7 +23,7 @@ public class InstructionManager : MonoBehaviour {
 	/// <summary>
 	/// Spawn point for the showcased item and the camera target.
 	/// </summary>
-	private static Vector3 mShowPisition = new Vector3(15, 0, 0);
+	private static Vector3 mShowPosition = new Vector3(15, 0, 0);
 	
 	private SmoothFollow ShowCam;
 	
@@ -110,7 +110,7 @@ public class InstructionManager : MonoBehaviour {
 		// The old item goes first so only one showcased item exists at a time. Destroy accepts
 		// null on the first call.
 		Destroy(mShowItem);
-		mShowItem = Instantiate(item, mShowPisition, GlobalParams.mRotation) as GameObject;
+		mShowItem = Instantiate(item, mShowPosition, GlobalParams.mRotation) as GameObject;
 		// The loaded prefab is an asset and cannot lose a component; the copy can. Tiles have no
 		// CubeBehaviour, and Destroy ignores the null.
 		Destroy(mShowItem.GetComponent<CubeBehaviour>());
