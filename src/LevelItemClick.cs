@@ -91,7 +91,7 @@ public class LevelItemClick : MonoBehaviour {
 		//如果是当前场景
         if (GameManager.mStageNumber == StageManager.mUnlockStage)
         {
-            //关卡比解锁关卡大，就是不可解锁的关卡
+            //关卡比解锁关卡大，就是不可解锁的关卡；第一关永远都是解锁的
 			if(mLevelNum > LevelManager.mUnlockLevel && mLevelNum > 1){
 				isActive = false;
                 // This uses star from Initialize, so setReadyPosition must call Initialize first.
@@ -106,15 +106,6 @@ public class LevelItemClick : MonoBehaviour {
 		//其他场景全部解锁
 		else {
 			isActive = true;
-		}
-		
-		// With no progress saved, level 1 stays playable.
-		if(LevelManager.mUnlockLevel == 0)
-		{
-			//第一关永远都是解锁的
-			if(mLevelNum == 1){
-				isActive = true;
-			}
 		}
 		
         GetComponent<UIButton>().enabled = isActive;
