@@ -35,7 +35,6 @@ public class FloorCreator
 
     
 
-    private static Quaternion rotation = Quaternion.identity;
     public void Create()
     {
         GameObject mFloorObj;
@@ -92,7 +91,7 @@ public class FloorCreator
         }
         // Each tile starts at a random point and flies to its place.
         Vector3 tempInitPosition = new Vector3(UnityEngine.Random.Range(-30, 30), UnityEngine.Random.Range(-15, 15), UnityEngine.Random.Range(-30, 30));
-        GameObject FloorObj = UnityEngine.Object.Instantiate(mFloorObj, tempInitPosition, rotation) as GameObject;
+        GameObject FloorObj = UnityEngine.Object.Instantiate(mFloorObj, tempInitPosition, GlobalParams.mRotation) as GameObject;
         if (mType != FloorType.Destination)
         {
             // The "x-z" name lets triggers find the tile with GameObject.Find; destination tiles

@@ -41,10 +41,6 @@ public class GameManager : MonoBehaviour
     private bool isGameFinished = false;
     private GameObject currentWeather;
     private CubeBehaviour cube;
-    /// <summary>
-    /// Identity quaternion passed as the spawn rotation of the block.
-    /// </summary>
-    private static Quaternion rotation = Quaternion.identity;
     private readonly int FloorY = 2;
     private static readonly int minHeight = 3;
     private static readonly int maxHeight = 18;
@@ -398,7 +394,7 @@ public class GameManager : MonoBehaviour
     {
         // The block spawns 20 units up and drops onto the landing zone.
         position.y = 20;
-        GameObject blox = Instantiate(mBloxObj, position, rotation) as GameObject;
+        GameObject blox = Instantiate(mBloxObj, position, GlobalParams.mRotation) as GameObject;
         cube = blox.GetComponent<CubeBehaviour>();
         mSmoothFollow.target = blox.transform;
     }
